@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Neurotec.Licensing.Domain.Activations_common;
 using Neurotec.Licensing.Domain.Misc;
 using Neurotec.LicenseCommon;
 

@@ -36,12 +36,12 @@ namespace Neurotec
 							NLicenseType.Component);
 						list.Add(licName2);
 					}
-					if (NLicenseManager.IsLicenseTypeSupported(productId, NLicenseType.SingleComputerLicense))
+					if (NLicenseManager.IsLicenseTypeSupported(productId, NLicenseType.SingleComputer))
 					{
 						NLicenseName licName3 = new NLicenseName(productId,
-							NLicenseManager.GetShortProductName(productId, NLicenseType.SingleComputerLicense),
-							NLicenseManager.GetLongProductName(productId, NLicenseType.SingleComputerLicense),
-							NLicenseType.SingleComputerLicense);
+							NLicenseManager.GetShortProductName(productId, NLicenseType.SingleComputer),
+							NLicenseManager.GetLongProductName(productId, NLicenseType.SingleComputer),
+							NLicenseType.SingleComputer);
 						list.Add(licName3);
 					}
 				}

@@ -51,7 +51,7 @@ namespace Neurotec
                 // A positive status means valid and zero or negative means invalid. A non-numeric
                 // status leaves validity NotDefined.
                 if (int.TryParse(tokens[0], out id))
-                    IsValid = id > 0 ? NIsValid.True : NIsValid.False;
+                    IsValid = id > 0 ? NIsValid.Valid : NIsValid.Invalid;
             }
             return IsValid;
         }
@@ -216,7 +216,7 @@ namespace Neurotec
 					if (id.SerialNumber.Distributor != null && id.SerialNumber.Distributor.Id == 10000)
 					{
 						host = NServers.NeuroActivationServer;
-						method = NActivationMethods.NeurotechnologyMethod;
+						method = NActivationMethods.BriradexMethod;
 					}
 					else
 					{
@@ -255,9 +255,9 @@ namespace Neurotec
 
         static private NLicense ActivationHelper(NHardwareId id, out System.Exception ex, NActivationMethods activationMethod, string hostServer)
         {
-            // Only NeurotechnologyMethod is handled. Other methods throw, and the distributor loop
+            // Only BriradexMethod is handled. Other methods throw, and the distributor loop
             // catches this and moves to the next distributor.
-            if (activationMethod != NActivationMethods.NeurotechnologyMethod)
+            if (activationMethod != NActivationMethods.BriradexMethod)
                 throw new Exception("Application does not support this type of activation.");
 
             var message = ActivationMessageFormatClient.FormatMessage(id.Hardware);

@@ -20,6 +20,9 @@ namespace Neurotec.Licensing
 		/// Native constant <c>::nltSigned</c>.
 		/// </summary>
 		Signed = 2,
+		TimeLimited = 3,
+		Component = 4,
+		OutputLicense = 5,
 	}
 }
 

@@ -12,7 +12,7 @@ using System.Windows.Forms;
 using Neurotec.Gui;
 using Neurotec.Licensing.Domain.Misc;
 using Neurotec.LicenseCommon;
-using Neurotec.LicenseCommon.WindowsServices;
+using static Neurotec.LicenseCommon.WindowsServices;
 using Neurotec.Licensing;
 using Neurotec.ActivationWizardDotNet.Forms.Pages;
 using Neurotec.ActivationWizardDotNet.Forms.Pages.Dongle;
@@ -585,7 +585,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 					_deactivationWindowLaunched = true;
 					using (DeactivationForm frm = new DeactivationForm())
 					{
-						frm.Parent = this;
+						frm.Owner = this;
 						frm.ShowDialog();
 					}
 				}

@@ -67,7 +67,7 @@ namespace Neurotec.ActivationWizardDotNet.Misc.Entities
         public static NProtectionGovernor[] QueryExisting()
         {
 			// Both names are checked, and the results follow the order of this array.
-			string[] serviceNames = { "Neurotechnologija", "Neurotechnology" };
+			string[] serviceNames = { "Neurotechnologija", "Briradex" };
 			var list = new System.Collections.Generic.List<NProtectionGovernor>();
             foreach (string name in serviceNames)
                 if (WindowsServices.IsServiceInstalled(name))
