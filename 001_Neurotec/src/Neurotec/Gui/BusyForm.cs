@@ -23,8 +23,9 @@ namespace Neurotec.Gui
 
 		private BusyForm(string title, string text, bool reportsProgress)
 		{
-			InitializeComponent();
+			// Set first, so the window keeps its client size when a title adds a caption.
 			Text = title ?? string.Empty;
+			InitializeComponent();
 			lblText.Text = text;
 			pbProgress.Style = reportsProgress ? ProgressBarStyle.Blocks : ProgressBarStyle.Marquee;
 		}
@@ -107,7 +108,8 @@ namespace Neurotec.Gui
 				{
 					result = e;
 					form._completed = true;
-					form.Close();
+					// Ends the modal loop; under Mono, Close() did not when opened from another modal window.
+					form.DialogResult = DialogResult.OK;
 				};
 				// Started once the modal loop runs, so completion and progress are posted to it.
 				form.Shown += (sender, e) => worker.RunWorkerAsync(argument);

@@ -65,10 +65,11 @@ namespace Wizard.UI
 
 			cancelButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			cancelButton.CausesValidation = false;
+			// Closes the modal sheet through OnFormClosing, which asks the page first.
+			cancelButton.DialogResult = DialogResult.Cancel;
 			cancelButton.Location = new Point(197, 12);
 			cancelButton.Size = new Size(75, 23);
 			cancelButton.Text = "Cancel";
-			cancelButton.Click += new EventHandler(cancelButton_Click);
 
 			buttonPanel.Controls.Add(etchedLine);
 			buttonPanel.Controls.Add(backButton);
@@ -140,6 +141,8 @@ namespace Wizard.UI
 			backButton.Enabled = (buttons & WizardButtons.Back) != 0;
 			nextButton.Enabled = (buttons & WizardButtons.Next) != 0;
 			nextButton.Visible = !finish;
+			// Finish takes the place of Next (Mono does not move a hidden button by its anchors).
+			finishButton.Location = nextButton.Location;
 			finishButton.Visible = finish;
 		}
 
@@ -169,15 +172,7 @@ namespace Wizard.UI
 			WizardPageEventArgs args = new WizardPageEventArgs();
 			_activePage.OnWizardFinish(args);
 			if (!args.Cancel)
-			{
 				DialogResult = DialogResult.OK;
-				Close();
-			}
-		}
-
-		private void cancelButton_Click(object sender, EventArgs e)
-		{
-			Close();
 		}
 
 		/// <summary>

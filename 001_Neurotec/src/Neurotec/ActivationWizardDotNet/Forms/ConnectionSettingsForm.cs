@@ -11,7 +11,6 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 	{
 		private System.ComponentModel.IContainer components;
 		private CheckBox cbUseProxy;
-		private GroupBox gbProxy;
 		private Label label1;
 		private Label label2;
 		private Label label3;
@@ -28,7 +27,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 		public ConnectionSettingsForm()
 		{
 			InitializeComponent();
-			gbProxy.Enabled = cbUseProxy.Checked;
+			ToggleFields(cbUseProxy.Checked);
 		}
 
 		#region Public properties
@@ -67,9 +66,17 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 
 		#region Event handlers
 
+		private void ToggleFields(bool enabled)
+		{
+			tbAddress.Enabled = enabled;
+			tbDomain.Enabled = enabled;
+			tbUsername.Enabled = enabled;
+			tbPassword.Enabled = enabled;
+		}
+
 		private void cbUseProxy_CheckedChanged(object sender, EventArgs e)
 		{
-			gbProxy.Enabled = cbUseProxy.Checked;
+			ToggleFields(cbUseProxy.Checked);
 			errorProvider.SetError(tbAddress, string.Empty);
 		}
 
@@ -116,7 +123,6 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 		{
 			this.components = new System.ComponentModel.Container();
 			this.cbUseProxy = new System.Windows.Forms.CheckBox();
-			this.gbProxy = new System.Windows.Forms.GroupBox();
 			this.label1 = new System.Windows.Forms.Label();
 			this.label2 = new System.Windows.Forms.Label();
 			this.label3 = new System.Windows.Forms.Label();
@@ -129,7 +135,6 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 			this.btnCancel = new System.Windows.Forms.Button();
 			this.toolTip = new System.Windows.Forms.ToolTip(this.components);
 			this.errorProvider = new System.Windows.Forms.ErrorProvider(this.components);
-			this.gbProxy.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.errorProvider)).BeginInit();
 			this.SuspendLayout();
 			// 
@@ -145,99 +150,82 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 			this.cbUseProxy.UseVisualStyleBackColor = true;
 			this.cbUseProxy.CheckedChanged += new System.EventHandler(this.cbUseProxy_CheckedChanged);
 			// 
-			// gbProxy
-			// 
-			this.gbProxy.Controls.Add(this.label1);
-			this.gbProxy.Controls.Add(this.tbAddress);
-			this.gbProxy.Controls.Add(this.label2);
-			this.gbProxy.Controls.Add(this.tbDomain);
-			this.gbProxy.Controls.Add(this.label3);
-			this.gbProxy.Controls.Add(this.tbUsername);
-			this.gbProxy.Controls.Add(this.label4);
-			this.gbProxy.Controls.Add(this.tbPassword);
-			this.gbProxy.Location = new System.Drawing.Point(12, 35);
-			this.gbProxy.Name = "gbProxy";
-			this.gbProxy.Size = new System.Drawing.Size(314, 130);
-			this.gbProxy.TabIndex = 1;
-			this.gbProxy.TabStop = false;
-			this.gbProxy.Text = "Proxy";
-			// 
 			// label1
 			// 
 			this.label1.AutoSize = true;
-			this.label1.Location = new System.Drawing.Point(15, 22);
+			this.label1.Location = new System.Drawing.Point(27, 44);
 			this.label1.Name = "label1";
 			this.label1.Size = new System.Drawing.Size(48, 13);
-			this.label1.TabIndex = 0;
+			this.label1.TabIndex = 1;
 			this.label1.Text = "Address:";
 			// 
 			// tbAddress
 			// 
-			this.errorProvider.SetIconAlignment(this.tbAddress, System.Windows.Forms.ErrorIconAlignment.MiddleLeft);
-			this.tbAddress.Location = new System.Drawing.Point(84, 19);
+			this.errorProvider.SetIconAlignment(this.tbAddress, System.Windows.Forms.ErrorIconAlignment.MiddleRight);
+			this.tbAddress.Location = new System.Drawing.Point(96, 41);
 			this.tbAddress.Name = "tbAddress";
-			this.tbAddress.Size = new System.Drawing.Size(214, 20);
-			this.tbAddress.TabIndex = 1;
+			this.tbAddress.Size = new System.Drawing.Size(196, 20);
+			this.tbAddress.TabIndex = 2;
 			this.toolTip.SetToolTip(this.tbAddress, "Proxy server address, for example http://proxy:8080/");
 			// 
 			// label2
 			// 
 			this.label2.AutoSize = true;
-			this.label2.Location = new System.Drawing.Point(15, 48);
+			this.label2.Location = new System.Drawing.Point(27, 70);
 			this.label2.Name = "label2";
 			this.label2.Size = new System.Drawing.Size(46, 13);
-			this.label2.TabIndex = 2;
+			this.label2.TabIndex = 3;
 			this.label2.Text = "Domain:";
 			// 
 			// tbDomain
 			// 
-			this.tbDomain.Location = new System.Drawing.Point(84, 45);
+			this.tbDomain.Location = new System.Drawing.Point(96, 67);
 			this.tbDomain.Name = "tbDomain";
-			this.tbDomain.Size = new System.Drawing.Size(214, 20);
-			this.tbDomain.TabIndex = 3;
+			this.tbDomain.Size = new System.Drawing.Size(196, 20);
+			this.tbDomain.TabIndex = 4;
 			this.toolTip.SetToolTip(this.tbDomain, "Domain of the proxy user (optional).");
 			// 
 			// label3
 			// 
 			this.label3.AutoSize = true;
-			this.label3.Location = new System.Drawing.Point(15, 74);
+			this.label3.Location = new System.Drawing.Point(27, 96);
 			this.label3.Name = "label3";
 			this.label3.Size = new System.Drawing.Size(58, 13);
-			this.label3.TabIndex = 4;
+			this.label3.TabIndex = 5;
 			this.label3.Text = "Username:";
 			// 
 			// tbUsername
 			// 
-			this.tbUsername.Location = new System.Drawing.Point(84, 71);
+			this.tbUsername.Location = new System.Drawing.Point(96, 93);
 			this.tbUsername.Name = "tbUsername";
-			this.tbUsername.Size = new System.Drawing.Size(214, 20);
-			this.tbUsername.TabIndex = 5;
+			this.tbUsername.Size = new System.Drawing.Size(196, 20);
+			this.tbUsername.TabIndex = 6;
 			this.toolTip.SetToolTip(this.tbUsername, "Proxy user name; leave empty when the proxy needs no credentials.");
 			// 
 			// label4
 			// 
 			this.label4.AutoSize = true;
-			this.label4.Location = new System.Drawing.Point(15, 100);
+			this.label4.Location = new System.Drawing.Point(27, 122);
 			this.label4.Name = "label4";
 			this.label4.Size = new System.Drawing.Size(56, 13);
-			this.label4.TabIndex = 6;
+			this.label4.TabIndex = 7;
 			this.label4.Text = "Password:";
 			// 
 			// tbPassword
 			// 
-			this.tbPassword.Location = new System.Drawing.Point(84, 97);
+			this.tbPassword.Location = new System.Drawing.Point(96, 119);
 			this.tbPassword.Name = "tbPassword";
 			this.tbPassword.PasswordChar = '*';
-			this.tbPassword.Size = new System.Drawing.Size(214, 20);
-			this.tbPassword.TabIndex = 7;
+			this.tbPassword.Size = new System.Drawing.Size(196, 20);
+			this.tbPassword.TabIndex = 8;
 			this.toolTip.SetToolTip(this.tbPassword, "Proxy user password.");
 			// 
 			// btnOk
 			// 
-			this.btnOk.Location = new System.Drawing.Point(170, 175);
+			this.btnOk.Location = new System.Drawing.Point(202, 155);
 			this.btnOk.Name = "btnOk";
 			this.btnOk.Size = new System.Drawing.Size(75, 23);
-			this.btnOk.TabIndex = 2;
+			this.btnOk.TabIndex = 9;
 			this.btnOk.Text = "&OK";
 			this.toolTip.SetToolTip(this.btnOk, "Saves the proxy settings.");
 			this.btnOk.UseVisualStyleBackColor = true;
@@ -247,10 +235,10 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 			// 
 			this.btnCancel.CausesValidation = false;
 			this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.btnCancel.Location = new System.Drawing.Point(251, 175);
+			this.btnCancel.Location = new System.Drawing.Point(283, 155);
 			this.btnCancel.Name = "btnCancel";
 			this.btnCancel.Size = new System.Drawing.Size(75, 23);
-			this.btnCancel.TabIndex = 3;
+			this.btnCancel.TabIndex = 10;
 			this.btnCancel.Text = "&Cancel";
 			this.toolTip.SetToolTip(this.btnCancel, "Closes this form without saving.");
 			this.btnCancel.UseVisualStyleBackColor = true;
@@ -272,10 +260,17 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.BackColor = System.Drawing.Color.White;
 			this.CancelButton = this.btnCancel;
-			this.ClientSize = new System.Drawing.Size(338, 210);
+			this.ClientSize = new System.Drawing.Size(370, 190);
 			this.Controls.Add(this.btnCancel);
 			this.Controls.Add(this.btnOk);
-			this.Controls.Add(this.gbProxy);
+			this.Controls.Add(this.tbPassword);
+			this.Controls.Add(this.label4);
+			this.Controls.Add(this.tbUsername);
+			this.Controls.Add(this.label3);
+			this.Controls.Add(this.tbDomain);
+			this.Controls.Add(this.label2);
+			this.Controls.Add(this.tbAddress);
+			this.Controls.Add(this.label1);
 			this.Controls.Add(this.cbUseProxy);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
 			this.MaximizeBox = false;
@@ -283,8 +278,6 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 			this.Name = "ConnectionSettingsForm";
 			this.ShowInTaskbar = false;
 			this.Text = "Connection settings";
-			this.gbProxy.ResumeLayout(false);
-			this.gbProxy.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)(this.errorProvider)).EndInit();
 			this.ResumeLayout(false);
 			this.PerformLayout();

@@ -149,10 +149,10 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleServer
             //
             // label3
             //
-            label3.AutoSize = true;
-            label3.Location = new System.Drawing.Point(53, 217);
+            label3.Location = new System.Drawing.Point(12, 214);
             label3.Name = "label3";
-            label3.Size = new System.Drawing.Size(143, 13);
+            label3.Size = new System.Drawing.Size(186, 20);
+            label3.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             label3.TabIndex = 7;
             label3.Text = "Broadcast config IP address:";
             //
@@ -168,10 +168,10 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleServer
             //
             // label2
             //
-            label2.AutoSize = true;
-            label2.Location = new System.Drawing.Point(85, 243);
+            label2.Location = new System.Drawing.Point(12, 240);
             label2.Name = "label2";
-            label2.Size = new System.Drawing.Size(111, 13);
+            label2.Size = new System.Drawing.Size(186, 20);
+            label2.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             label2.TabIndex = 9;
             label2.Text = "Broadcast config port:";
             //
@@ -187,10 +187,10 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleServer
             //
             // label4
             //
-            label4.AutoSize = true;
-            label4.Location = new System.Drawing.Point(44, 269);
+            label4.Location = new System.Drawing.Point(12, 266);
             label4.Name = "label4";
-            label4.Size = new System.Drawing.Size(152, 13);
+            label4.Size = new System.Drawing.Size(186, 20);
+            label4.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
             label4.TabIndex = 11;
             label4.Text = "Broadcast config server group:";
             //
