@@ -22,6 +22,9 @@ namespace ActivationWizard.Tests
 
 		public ProgramFolder()
 		{
+			// The display is opened before any child process runs: under Mono a child that ends while
+			// the connection is being made can make it fail.
+			new System.Windows.Forms.Form().Dispose();
 			Location = Utilities.GetCurrentApplicationLocation();
 			ServicesState = Path.Combine(Path.GetTempPath(), "aw-tests-services-" + Guid.NewGuid().ToString("N"));
 			Environment.SetEnvironmentVariable("SCM_STATE_DIR", ServicesState);
