@@ -106,6 +106,9 @@ namespace RibbonStyle
 			if (KeepPress)
 				IsPressed = !IsPressed;
 			base.OnClick(e);
+			// The click may have opened a dialog that kept the mouse leaving from reaching the button.
+			_hover = ClientRectangle.Contains(PointToClient(Cursor.Position));
+			Invalidate();
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
