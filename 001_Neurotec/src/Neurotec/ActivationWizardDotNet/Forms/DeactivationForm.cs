@@ -1,13 +1,13 @@
 using System;
-using System.IO;
 using System.Windows.Forms;
+using Neurotec.ActivationWizardDotNet.Forms.Pages.SingleComputerLicenses;
 using Neurotec.Licensing.Domain.Misc;
 
 namespace Neurotec.ActivationWizardDotNet.Forms
 {
 	/// <summary>
 	/// Lists the licenses of this computer that can be deactivated and generates the deactivation
-	/// id of the chosen one, to be copied or saved and sent to the issuer.
+	/// id of the chosen one, shown like a hardware id to be copied or saved and sent to the issuer.
 	/// </summary>
 	public class DeactivationForm : Form
 	{
@@ -15,13 +15,8 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 		private Label label1;
 		private ListBox lbLicenses;
 		private Button btnGenerate;
-		private Label label2;
-		private TextBox tbId;
-		private Button btnCopy;
-		private Button btnSave;
 		private Button btnClose;
 		private ToolTip toolTip;
-		private SaveFileDialog saveFileDialog;
 
 		public DeactivationForm()
 		{
@@ -52,12 +47,6 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 		private void lbLicenses_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			btnGenerate.Enabled = lbLicenses.SelectedItem != null;
-			tbId.Text = string.Empty;
-		}
-
-		private void tbId_TextChanged(object sender, EventArgs e)
-		{
-			btnCopy.Enabled = btnSave.Enabled = tbId.Text.Length > 0;
 		}
 
 		private void btnGenerate_Click(object sender, EventArgs e)
@@ -67,42 +56,19 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 			{
 				return;
 			}
+			NHardwareId id;
 			try
 			{
-				Cursor = Cursors.WaitCursor;
-				tbId.Text = NHardwareId.GenerateDeactivationId(licenseName).ToString();
+				id = NHardwareId.GenerateDeactivationId(licenseName);
 			}
 			catch (Exception ex)
 			{
-				tbId.Text = string.Empty;
 				Utilities.ShowError(ex.Message);
-			}
-			finally
-			{
-				Cursor = Cursors.Default;
-			}
-		}
-
-		private void btnCopy_Click(object sender, EventArgs e)
-		{
-			Clipboard.SetText(tbId.Text);
-			Utilities.ShowInformation("Deactivation id copied to clipboard.");
-		}
-
-		private void btnSave_Click(object sender, EventArgs e)
-		{
-			if (saveFileDialog.ShowDialog() != DialogResult.OK)
-			{
 				return;
 			}
-			try
+			using (GenerateHardwareIdForm form = new GenerateHardwareIdForm { HardwareId = id.ToString(), Text = "Deactivation id" })
 			{
-				File.WriteAllText(saveFileDialog.FileName, tbId.Text);
-				Utilities.ShowInformation("Deactivation id saved to file.");
-			}
-			catch (Exception ex)
-			{
-				Utilities.ShowError("Failed to save deactivation id. Reason: {0}", ex.Message);
+				form.ShowDialog(this);
 			}
 		}
 
@@ -125,13 +91,8 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 			this.label1 = new System.Windows.Forms.Label();
 			this.lbLicenses = new System.Windows.Forms.ListBox();
 			this.btnGenerate = new System.Windows.Forms.Button();
-			this.label2 = new System.Windows.Forms.Label();
-			this.tbId = new System.Windows.Forms.TextBox();
-			this.btnCopy = new System.Windows.Forms.Button();
-			this.btnSave = new System.Windows.Forms.Button();
 			this.btnClose = new System.Windows.Forms.Button();
 			this.toolTip = new System.Windows.Forms.ToolTip(this.components);
-			this.saveFileDialog = new System.Windows.Forms.SaveFileDialog();
 			this.SuspendLayout();
 			// 
 			// label1
@@ -166,59 +127,13 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 			this.btnGenerate.UseVisualStyleBackColor = true;
 			this.btnGenerate.Click += new System.EventHandler(this.btnGenerate_Click);
 			// 
-			// label2
-			// 
-			this.label2.AutoSize = true;
-			this.label2.Location = new System.Drawing.Point(9, 139);
-			this.label2.Name = "label2";
-			this.label2.Size = new System.Drawing.Size(84, 13);
-			this.label2.TabIndex = 3;
-			this.label2.Text = "Deactivation ID:";
-			// 
-			// tbId
-			// 
-			this.tbId.BackColor = System.Drawing.Color.White;
-			this.tbId.Location = new System.Drawing.Point(12, 158);
-			this.tbId.Multiline = true;
-			this.tbId.Name = "tbId";
-			this.tbId.ReadOnly = true;
-			this.tbId.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
-			this.tbId.Size = new System.Drawing.Size(314, 90);
-			this.tbId.TabIndex = 4;
-			this.toolTip.SetToolTip(this.tbId, "Deactivation id to send to the company which issued the license.");
-			this.tbId.TextChanged += new System.EventHandler(this.tbId_TextChanged);
-			// 
-			// btnCopy
-			// 
-			this.btnCopy.Enabled = false;
-			this.btnCopy.Location = new System.Drawing.Point(12, 257);
-			this.btnCopy.Name = "btnCopy";
-			this.btnCopy.Size = new System.Drawing.Size(75, 23);
-			this.btnCopy.TabIndex = 5;
-			this.btnCopy.Text = "C&opy";
-			this.toolTip.SetToolTip(this.btnCopy, "Copies the deactivation id to clipboard.");
-			this.btnCopy.UseVisualStyleBackColor = true;
-			this.btnCopy.Click += new System.EventHandler(this.btnCopy_Click);
-			// 
-			// btnSave
-			// 
-			this.btnSave.Enabled = false;
-			this.btnSave.Location = new System.Drawing.Point(93, 257);
-			this.btnSave.Name = "btnSave";
-			this.btnSave.Size = new System.Drawing.Size(75, 23);
-			this.btnSave.TabIndex = 6;
-			this.btnSave.Text = "&Save...";
-			this.toolTip.SetToolTip(this.btnSave, "Saves the deactivation id to file.");
-			this.btnSave.UseVisualStyleBackColor = true;
-			this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
-			// 
 			// btnClose
 			// 
 			this.btnClose.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.btnClose.Location = new System.Drawing.Point(251, 257);
+			this.btnClose.Location = new System.Drawing.Point(251, 158);
 			this.btnClose.Name = "btnClose";
 			this.btnClose.Size = new System.Drawing.Size(75, 23);
-			this.btnClose.TabIndex = 7;
+			this.btnClose.TabIndex = 3;
 			this.btnClose.Text = "&Close";
 			this.toolTip.SetToolTip(this.btnClose, "Closes this form.");
 			this.btnClose.UseVisualStyleBackColor = true;
@@ -229,25 +144,14 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 			this.toolTip.ToolTipIcon = System.Windows.Forms.ToolTipIcon.Info;
 			this.toolTip.ToolTipTitle = "Information";
 			// 
-			// saveFileDialog
-			// 
-			this.saveFileDialog.DefaultExt = NHardwareId.Extension;
-			this.saveFileDialog.Filter = string.Format("Id files|*.{0}|All files|*.*", NHardwareId.Extension);
-			this.saveFileDialog.RestoreDirectory = true;
-			this.saveFileDialog.Title = "Save deactivation id to file ...";
-			// 
 			// DeactivationForm
 			// 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			this.BackColor = System.Drawing.Color.White;
 			this.CancelButton = this.btnClose;
-			this.ClientSize = new System.Drawing.Size(338, 292);
+			this.ClientSize = new System.Drawing.Size(338, 193);
 			this.Controls.Add(this.btnClose);
-			this.Controls.Add(this.btnSave);
-			this.Controls.Add(this.btnCopy);
-			this.Controls.Add(this.tbId);
-			this.Controls.Add(this.label2);
 			this.Controls.Add(this.btnGenerate);
 			this.Controls.Add(this.lbLicenses);
 			this.Controls.Add(this.label1);
