@@ -81,8 +81,8 @@ namespace ActivationWizard.Tests
 
 		public void Dispose()
 		{
-			foreach (string file in Directory.GetFiles(_folder.Location, "*.lic"))
-				File.Delete(file);
+			foreach (string name in new[] { "AddedIris.lic", "RemovedVoice.lic", "RefreshedFace.lic" })
+				File.Delete(_folder.PathOf(name));
 			Directory.Delete(_outside, true);
 		}
 	}

@@ -12,7 +12,8 @@ using Xunit;
 namespace ActivationWizard.Tests
 {
 	/// <summary>
-	/// The tests run in the program folder (bin/) beside the program, its stand-ins and data files.
+	/// The tests run in a program folder of their own (bin/tests/) that holds the program, its
+	/// stand-ins and data files.
 	/// The online-services stand-in runs on a free port for the whole run, and the settings file of the
 	/// test host points the program's proxy setting at it, as a user's settings would.
 	/// </summary>
@@ -22,8 +23,8 @@ namespace ActivationWizard.Tests
 
 		public ProgramFolder()
 		{
-			// The display is opened before any child process runs: under Mono a child that ends while
-			// the connection is being made can make it fail.
+			// Windows Forms opens the display on first use; opening it here, before the tests start
+			// other processes, makes a missing display fail the run at once.
 			new System.Windows.Forms.Form().Dispose();
 			Location = Utilities.GetCurrentApplicationLocation();
 			ServicesState = Path.Combine(Path.GetTempPath(), "aw-tests-services-" + Guid.NewGuid().ToString("N"));

@@ -166,8 +166,7 @@ namespace ActivationWizard.Tests
 				service.Stop();
 				service.Remove();
 			}
-			foreach (string file in Directory.GetFiles(_folder.Location, "*.lic"))
-				File.Delete(file);
+			File.Delete(_folder.PathOf("WizardFace.lic"));
 			File.Delete(_folder.PathOf("tests.dongles"));
 		}
 	}
