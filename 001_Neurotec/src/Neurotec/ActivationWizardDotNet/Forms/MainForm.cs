@@ -239,7 +239,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 			}
 		}
 
-		private void AddInternal(string initialFileName)
+		internal void AddInternal(string initialFileName)
 		{
 			string path = Utilities.GetCurrentApplicationLocation();
 

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Neurotec.Licensing.Domain.Misc;
@@ -303,46 +304,33 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.SingleComputerLicenses
 		#region Event handlers
 
 		/// <summary>
-		/// Like the main form's Add: a file outside the program folder is saved into it first.
+		/// Adds the file through the main form's Add, then lists what that added.
 		/// </summary>
 		private void btnAdd_Click(object sender, EventArgs e)
 		{
-			string path = Utilities.GetCurrentApplicationLocation();
-			openFileDialog.InitialDirectory = path;
-			if (openFileDialog.ShowDialog() != DialogResult.OK)
+			openFileDialog.InitialDirectory = Utilities.GetCurrentApplicationLocation();
+			if (_form == null || openFileDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
 			try
 			{
-				NLicense license = NLicense.CreateLicense(openFileDialog.FileName);
-				foreach (ListViewItem item in lvLicenses.Items)
+				_form.AddInternal(openFileDialog.FileName);
+				NLicenseList products = _form.LockProductList();
+				try
 				{
-					if (((NLicense)item.Tag).LicenseName.Equals(license.LicenseName))
+					foreach (NLicense license in products)
 					{
-						Utilities.ShowInformation("License already added to the list. Skipping...");
-						return;
-					}
-				}
-
-				string dir = Path.GetDirectoryName(license.Path) + Path.DirectorySeparatorChar;
-				if (!dir.Equals(path))
-				{
-					// Without its serial details a license keeps its file name, as the main form does.
-					if (license.SerialNumber != null && license.SerialNumber.LicenseName != null)
-					{
-						if (!ProjectSettings.SaveActivatedLicenseToStandardFolder(license))
+						if (!lvLicenses.Items.Cast<ListViewItem>().Any(item => item.Tag == license))
 						{
-							return;
+							AddItem(license, true);
 						}
 					}
-					else
-					{
-						license.Save(Path.Combine(path, Path.ChangeExtension(license.LicenseName, NLicense.Extension)));
-					}
 				}
-				AddToProductList(license);
-				AddItem(license, true);
+				finally
+				{
+					_form.UnlockProductList();
+				}
 				errorProvider.SetError(lvLicenses, string.Empty);
 			}
 			catch (Exception ex)
