@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Windows.Forms;
 using Neurotec;
 using Neurotec.ActivationWizardDotNet;
 using Neurotec.Licensing.Domain.Misc;
@@ -56,6 +58,22 @@ namespace ActivationWizard.Tests
 			{
 				File.Delete(licence);
 				File.Delete(_folder.PathOf("tests.dongles"));
+			}
+		}
+
+		/// <summary>
+		/// The Refresh button waits for the background refresh to wind down and starts it again, so
+		/// the status bar counts down once more.
+		/// </summary>
+		[Fact]
+		public void BackgroundRefreshRunsAgainAfterRefresh()
+		{
+			using (MainWindow window = new MainWindow())
+			{
+				ToolStripStatusLabel status = window.Field<ToolStripStatusLabel>("tslblStatus");
+				Assert.True(window.WaitFor(() => status.Text.StartsWith("Refreshing in"), 30));
+				window.Invoke("btnRefresh_Click", null, EventArgs.Empty);
+				Assert.True(window.WaitFor(() => status.Text.StartsWith("Refreshing in"), 20));
 			}
 		}
 

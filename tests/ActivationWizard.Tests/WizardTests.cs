@@ -60,7 +60,7 @@ namespace ActivationWizard.Tests
 
 		/// <summary>
 		/// The dongle wizard's first page lists the attached dongles and the licences of the chosen
-		/// one; without dongles it says so and keeps Next off.
+		/// one, and keeps that choice on Refresh; without dongles it says so and keeps Next off.
 		/// </summary>
 		[Fact]
 		public void DongleWizardListsAttachedDongles()
@@ -73,8 +73,13 @@ namespace ActivationWizard.Tests
 					Assert.IsType<EnumerateDonglePage>(wizard.Page);
 					Assert.Equal("Connected!", wizard.Control<Label>("lblStatus").Text);
 					Assert.Equal(new[] { "1200", "1300" }, wizard.Control<ComboBox>("cbConnectedDongles").Items.Cast<string>());
-					Assert.Equal(new[] { "Briradex Face Extractor 5", "Briradex Iris Template Output 10" },
-						wizard.Control<ListView>("lvDongle").Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[1].Text));
+					Func<string[]> listed = () => wizard.Control<ListView>("lvDongle").Items.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[1].Text).ToArray();
+					Assert.Equal(new[] { "Briradex Face Extractor 5", "Briradex Iris Template Output 10" }, listed());
+					wizard.Control<ComboBox>("cbConnectedDongles").SelectedIndex = 1;
+					Assert.Equal(new[] { "Briradex Fingerprint Matcher Component 3" }, listed());
+					MainWindow.Call(wizard.Page, "btnRefresh_Click", null, EventArgs.Empty);
+					Assert.Equal("1300", wizard.Control<ComboBox>("cbConnectedDongles").SelectedItem);
+					Assert.Equal(new[] { "Briradex Fingerprint Matcher Component 3" }, listed());
 					wizard.Next();
 					Assert.IsType<LaunchServicePage>(wizard.Page);
 				}

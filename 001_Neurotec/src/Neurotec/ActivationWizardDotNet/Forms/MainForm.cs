@@ -731,7 +731,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 				Invoke(new DoWorkEventHandler(DoSuspendBackgroundRefreshing), sender, e);
 				return;
 			}
-			if (bwDongleEnumerator.IsBusy)
+			while (bwDongleEnumerator.IsBusy)
 			{
 				System.Windows.Forms.Application.DoEvents();
 			}

@@ -159,7 +159,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages
 
 		private void cbConnectedDongles_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			var selIndex = cbConnectedDongles.SelectedIndex;
+			var selIndex = _currentIndex = cbConnectedDongles.SelectedIndex;
 			try
 			{
 				var result = BusyForm.RunLongTask("Updating license list...", bwDongleLicenseLoader_DoWork, true);
