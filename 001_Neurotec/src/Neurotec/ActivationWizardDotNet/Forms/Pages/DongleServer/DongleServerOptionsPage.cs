@@ -296,6 +296,8 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleServer
             cbBroadcastEnabled.Checked = server.BroadcastConfig == NPgdBroadcastConfig.Enabled;
         }
 
+        private const string PortError = "Invalid data entered in the port field. Please check the value and retry.";
+
         private static string AddressError(string target)
         {
             return string.Format("IP address/DNS name is not specified.{0}Please specify IP address for {1}...", Environment.NewLine, target);
@@ -317,7 +319,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleServer
             if (!ushort.TryParse(text.Text, out port))
             {
                 e.Cancel = true;
-                errorProvider.SetError(text, "Invalid data entered in the port field. Please check the value and retry.");
+                errorProvider.SetError(text, PortError);
                 return;
             }
 
@@ -389,7 +391,6 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleServer
         /// </summary>
         private void DongleServerOptionsPage_WizardNext(object sender, WizardPageEventArgs e)
         {
-            const string portError = "Invalid data entered in the port field. Please check the value and retry.";
             ushort
                 port,
                 broadcastPort = 0;
@@ -402,7 +403,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleServer
             }
             if (!ushort.TryParse(tbPort.Text, out port))
             {
-                Refuse(tbPort, portError, e);
+                Refuse(tbPort, PortError, e);
                 return;
             }
             if (broadcast)
@@ -414,7 +415,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleServer
                 }
                 if (!ushort.TryParse(tbBroadcastPort.Text, out broadcastPort))
                 {
-                    Refuse(tbBroadcastPort, portError, e);
+                    Refuse(tbBroadcastPort, PortError, e);
                     return;
                 }
             }
