@@ -55,7 +55,8 @@ namespace ActivationWizard.Tests
 		}
 
 		/// <summary>
-		/// Values keep their types through the settings file, and a missing one gives its default.
+		/// Values keep their types through the settings file, an unset one is saved empty, and a
+		/// missing one gives its default.
 		/// </summary>
 		[Fact]
 		public void SettingsFileKeepsValueTypes()
@@ -65,6 +66,7 @@ namespace ActivationWizard.Tests
 			writer.SetProperty("Enabled", true);
 			writer.SetProperty("Amount", 2.5m);
 			writer.SetProperty("Name", "x");
+			writer.SetProperty("Unset", null);
 			writer.Save();
 
 			AppSettingsWriter reader = new AppSettingsWriter("types.Settings.xml");
@@ -74,6 +76,7 @@ namespace ActivationWizard.Tests
 			Assert.True(reader.GetProperty("Enabled", false));
 			Assert.Equal(2.5m, reader.GetProperty("Amount", 0m));
 			Assert.Equal("x", reader.GetProperty("Name", string.Empty));
+			Assert.Equal(string.Empty, reader.GetProperty("Unset", "default"));
 			Assert.Equal(7, reader.GetProperty("Missing", 7));
 			Assert.Equal(0, reader.GetProperty("Name", 0));
 		}

@@ -26,14 +26,15 @@ namespace ActivationWizard.Tests
 		}
 
 		/// <summary>
-		/// The Single PC wizard writes the chosen licence into pgd.conf, then installs and starts the
-		/// activation service.
+		/// The Single PC wizard writes the chosen licence into pgd.conf, over one whose mode the
+		/// program does not know, then installs and starts the activation service.
 		/// </summary>
 		[Fact]
 		public void SinglePcWizardSavesChosenLicenceAndStartsTheService()
 		{
 			string licence = _folder.PathOf("WizardFace.lic");
 			File.WriteAllText(licence, ProgramFolder.StandardLicense(10000, 101, 9, "FaceExtractor", "Briradex Face Extractor"));
+			File.WriteAllText(_folder.PathOf("pgd.conf"), "Mode = 4\n");
 			File.Delete(_folder.PathOf("pgd.log"));
 			using (MainWindow window = new MainWindow())
 			using (WizardSheet wizard = new WizardSheet(new SingleComputerLicenseActivationForm(window.Form)))
@@ -55,6 +56,28 @@ namespace ActivationWizard.Tests
 				NProtectionGovernor service = Assert.Single(NProtectionGovernor.QueryExisting());
 				Assert.Equal(WindowsServices.ServiceStatus.ServiceRunning, service.GetStatus());
 				Assert.True(window.WaitFor(() => File.Exists(_folder.PathOf("pgd.log")) && File.ReadAllText(_folder.PathOf("pgd.log")).Contains("PG started."), 20));
+			}
+		}
+
+		/// <summary>
+		/// Cancelling a wizard while its service install pauses between steps waits until the install
+		/// has stopped.
+		/// </summary>
+		[Fact]
+		public void CancelledInstallStopsBeforeTheWizardCloses()
+		{
+			using (MainWindow window = new MainWindow())
+			using (WizardSheet wizard = new WizardSheet(new DongleGatewayActivationForm(window.Form)))
+			{
+				wizard.Next();
+				wizard.Next();
+				LaunchServicePage page = Assert.IsType<LaunchServicePage>(wizard.Page);
+				wizard.Control<Button>("btnInstallService").PerformClick();
+				Assert.True(window.WaitFor(() => wizard.Control<StatusList>("slStatus").Items[1].Status == StatusItem.CurrentStatus.Complete, 20));
+				MainWindow.AnswerNextMessageBox("Yes");
+				page.FindForm().Close();
+				Assert.False(MainWindow.Field<System.ComponentModel.BackgroundWorker>(page, "bwMain").IsBusy);
+				Assert.Empty(NProtectionGovernor.QueryExisting());
 			}
 		}
 

@@ -134,7 +134,7 @@ namespace Neurotec
 			if (obj is NLicenseName)
 			{
 				NLicenseName licName = (NLicenseName)obj;
-				return Id.CompareTo(licName.LongName);
+				return Id.CompareTo(licName.Id);
 			}
 			else
 			{

@@ -186,9 +186,9 @@ namespace Neurotec
 					broadcastConfig = (configurationMode == NPgdMode.gateway ? NPgdBroadcastConfig.Enabled : NPgdBroadcastConfig.Disabled);
 				}
 				val = ReturnKey(conf, Port);
-				if (val != null) int.TryParse(val, out port);
+				if (val != null && !int.TryParse(val, out port)) port = DefaultPort;
                 val = ReturnKey(conf, BroadcastConfigPort);
-                if (val != null) int.TryParse(val, out broadcastConfigPort);
+                if (val != null && !int.TryParse(val, out broadcastConfigPort)) broadcastConfigPort = DefaultBroadcastPort;
 				if (configurationMode == NPgdMode.server)
 				{
 					NPgdServer driver = new NPgdServer(networkAddress, port, broadcastConfig, broadcastConfigPort, broadcastServerGroup, broadcastServerAddress);

@@ -140,9 +140,9 @@ namespace Neurotec.ActivationWizardDotNet
                     };
                     if (dlg.ShowDialog() == DialogResult.OK)
                     {
-                        // The extension is added only when the name does not already end in "lic".
+                        // The extension is added only when the name does not already end in ".lic".
                         // For example, "Key" becomes "Key.lic".
-                        license.Save(!dlg.FileName.EndsWith("lic") ? string.Format("{0}.{1}", dlg.FileName, "lic") : dlg.FileName);
+                        license.Save(!dlg.FileName.EndsWith(".lic") ? string.Format("{0}.{1}", dlg.FileName, "lic") : dlg.FileName);
                     }
                     else
                     {

@@ -101,7 +101,7 @@ namespace Neurotec.LicenseCommon
 				attr = doc.CreateAttribute("value");
 				// Types other than int, date, bool and decimal are saved as "str" and reload as
 				// strings.
-				attr.Value = propValue.ToString();
+				attr.Value = Convert.ToString(propValue);
 				if (propertyNode.Attributes != null)
 					propertyNode.Attributes.Append(attr);
 				attr = doc.CreateAttribute("type");

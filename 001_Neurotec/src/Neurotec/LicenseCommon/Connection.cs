@@ -101,7 +101,7 @@ namespace Neurotec.LicenseCommon
 				ex = e;
 				// An error whose message names the target host is reported as NoInternet, any
 				// other as Failed.
-				return (e.Message.Contains(hostName)) ? EConnectionStatus.NoInternet : EConnectionStatus.Failed;
+				return (hostName.Length > 0 && e.Message.Contains(hostName)) ? EConnectionStatus.NoInternet : EConnectionStatus.Failed;
 			}
 			output = info;
 			return EConnectionStatus.Ok;
@@ -163,7 +163,7 @@ namespace Neurotec.LicenseCommon
 			catch (Exception e)
 			{
 				ex = e;
-				return (e.Message.Contains(hostName)) ? EConnectionStatus.NoInternet : EConnectionStatus.Failed;
+				return (hostName.Length > 0 && e.Message.Contains(hostName)) ? EConnectionStatus.NoInternet : EConnectionStatus.Failed;
 			}
 			output = info;
 			return EConnectionStatus.Ok;

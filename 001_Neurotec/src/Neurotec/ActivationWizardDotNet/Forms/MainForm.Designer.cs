@@ -661,7 +661,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 			this.Controls.Add(this.mainMenu);
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.KeyPreview = true;
-			this.MainMenuStrip = this.msMainMenu;
+			this.MainMenuStrip = this.mainMenu;
 			this.MinimumSize = new System.Drawing.Size(780, 240);
 			this.Name = "MainForm";
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;

@@ -362,7 +362,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 				PgdFile = new NPgd(Path.Combine(Utilities.GetCurrentApplicationLocation(), "pgd.conf"));
 				try
 				{
-					CurrentLicensing = PgdFile.ReadPgFile();
+					CurrentLicensing = PgdFile.ReadPgFile() ?? new NPgdSingle();
 				}
 				catch
 				{
@@ -577,7 +577,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 
 		private void MainForm_KeyDown(object sender, KeyEventArgs e)
 		{
-			if (e.Shift && e.Control && (e.KeyCode & Keys.D) > 0 && !_deactivationWindowLaunched)
+			if (e.Shift && e.Control && e.KeyCode == Keys.D && !_deactivationWindowLaunched)
 			{
 				e.Handled = true;
 				try
@@ -622,7 +622,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 				catch (Exception exc)
 				{
 					Utilities.ShowError(string.Format("Failed to add license to list. Reason: {0}", exc.Message));
-					Utilities.ShowError("Failed to add licenses to list. Reason: {0}", exc);
+					Utilities.WriteToLog("Failed to add licenses to list. Reason: {0}", exc);
 				}
 			}
 			finally
@@ -707,7 +707,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 				catch (Exception exc)
 				{
 					Utilities.ShowError("Failed to remove one or more licenses from the list. Reason: {0}", exc.Message);
-					Utilities.ShowError("Failed to remove one or more licenses from the list. Reason: {0}", exc);
+					Utilities.WriteToLog("Failed to remove one or more licenses from the list. Reason: {0}", exc);
 				}
 			}
 			finally
@@ -826,8 +826,8 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 					NDongleList dongles = NDongleList.GetAttachedDongles();
 					Dictionary<string, NDongleLicenseList> newDonglesList = new Dictionary<string, NDongleLicenseList>();
 					// The key is built from DistributorId alone, so two dongles with the same id
-					// make Add throw. That, or a dongle whose licenses cannot be read, ends the
-					// scan, and later dongles are left out of this round.
+					// make Add throw. That dongle, or one whose licenses cannot be read, is left
+					// out of this round, and the scan goes on with the next.
 					foreach (NLicManDongle dongle in dongles)
 					{
 						try
@@ -836,7 +836,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 						}
 						catch
 						{
-							break;
+							continue;
 						}
 					}
 					UpdateDongleList(newDonglesList);

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using Neurotec.Licensing;
+using Neurotec.Licensing.Domain.Misc;
 
 namespace Neurotec.ActivationWizardDotNet.Forms.GUI
 {
@@ -128,10 +129,14 @@ namespace Neurotec.ActivationWizardDotNet.Forms.GUI
 						nodeDongle.ExpandAll();
 					}
 				}
-				EndUpdate();
 			}
-			catch
+			catch (Exception ex)
 			{
+				Utilities.WriteToLog("Failed to refresh the license list. Reason: {0}", ex);
+			}
+			finally
+			{
+				EndUpdate();
 			}
 		}
 

@@ -148,7 +148,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages
 				return;
 			}
 
-			if (bwMain.IsBusy)
+			while (bwMain.IsBusy)
 			{
 				Application.DoEvents();
 			}
@@ -193,6 +193,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages
 			else
 			{
 				ChangeStatus(slStatus.Items[0], StatusItem.CurrentStatus.Failed);
+				throw new InvalidOperationException("The activation service configuration could not be saved");
 			}
 
 			if (BwIsCanceled(e)) return;

@@ -480,14 +480,11 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleGateway
             {
                 return;
             }
-            // BroadcastConfig is written before any check, so it stays changed on the shared
-            // object even when Next is cancelled below.
-            _licensingType.BroadcastConfig = cbBroadcastEnabled.Checked ? NPgdBroadcastConfig.Enabled : NPgdBroadcastConfig.Disabled;
             ushort
                 port;
             bool
                 error;
-            if (_licensingType.BroadcastConfig == NPgdBroadcastConfig.Enabled)
+            if (cbBroadcastEnabled.Checked)
             {
                 if (tbBroadcastAddress.Text.Length == 0)
                 {
@@ -537,6 +534,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleGateway
                 _licensingType.Port = port;
             }
             // Reached only after every check for the chosen mode passes, in either mode.
+            _licensingType.BroadcastConfig = cbBroadcastEnabled.Checked ? NPgdBroadcastConfig.Enabled : NPgdBroadcastConfig.Disabled;
             _licensingType.LicenseType = (NPgdLicenseType)cbLicType.SelectedIndex;
         }
     }
