@@ -29,21 +29,12 @@ namespace ActivationWizard.Tests
 			using (MainWindow window = new MainWindow())
 			{
 				Form shown = null;
-				Timer timer = new Timer { Interval = 200 };
-				timer.Tick += (sender, e) =>
+				MainWindow.HandleNextModal(open =>
 				{
-					foreach (Form open in Application.OpenForms)
-					{
-						if (open.Modal)
-						{
-							timer.Stop();
-							shown = open;
-							open.Close();
-							return;
-						}
-					}
-				};
-				timer.Start();
+					shown = open;
+					open.Close();
+					return true;
+				});
 				window.Invoke("MainForm_KeyDown", window.Form, new KeyEventArgs(Keys.Control | Keys.Shift | Keys.D));
 				Assert.IsType<DeactivationForm>(shown);
 			}

@@ -70,20 +70,35 @@ namespace ActivationWizard.Tests
 		/// </summary>
 		public static void AnswerNextMessageBox(string button)
 		{
+			HandleNextModal(open =>
+			{
+				foreach (Control control in open.Controls)
+				{
+					Button candidate = control as Button;
+					if (candidate != null && candidate.Text.Replace("&", string.Empty) == button)
+					{
+						candidate.PerformClick();
+						return true;
+					}
+				}
+				return false;
+			});
+		}
+
+		/// <summary>
+		/// Hands each modal window that opens to the handler until it returns true.
+		/// </summary>
+		public static void HandleNextModal(Func<Form, bool> handler)
+		{
 			Timer timer = new Timer { Interval = 200 };
 			timer.Tick += (sender, e) =>
 			{
 				foreach (Form open in Application.OpenForms)
 				{
-					foreach (Control control in open.Controls)
+					if (open.Modal && handler(open))
 					{
-						Button candidate = control as Button;
-						if (candidate != null && candidate.Text.Replace("&", string.Empty) == button && open.Modal)
-						{
-							timer.Stop();
-							candidate.PerformClick();
-							return;
-						}
+						timer.Stop();
+						return;
 					}
 				}
 			};
