@@ -197,12 +197,10 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.SingleComputerLicenses
 			_serialValidated = true;
 		}
 
-		private static void DebugIDGeneration_DoWork(object sender, DoWorkEventArgs e)
+		private static void GenerateHardwareId_DoWork(object sender, DoWorkEventArgs e)
 		{
-			var snlist = ((NSerialNumber) (e.Argument));
-			NHardwareId neuroHardwareID = NHardwareId.GenerateHardwareId(snlist);
-
-			e.Result = neuroHardwareID;
+			var serial = (NSerialNumber)e.Argument;
+			e.Result = NHardwareId.GenerateHardwareId(serial);
 		}
 
 		private void btnGenerate_Click(object sender, EventArgs e)
@@ -227,14 +225,14 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.SingleComputerLicenses
 			{
 				_license = null;
 				_generatedId = null;
-				RunWorkerCompletedEventArgs ex = BusyForm.RunLongTask("Generating hardware id ...", DebugIDGeneration_DoWork, false, _serialNumber);
-				if (ex.Error != null)
+				RunWorkerCompletedEventArgs result = BusyForm.RunLongTask("Generating hardware id ...", GenerateHardwareId_DoWork, false, _serialNumber);
+				if (result.Error != null)
 				{
 					Utilities.ShowError("Failed to generate Id. Please check if you entered serial number correctly");
 				}
 				else
 				{
-					_generatedId = (NHardwareId) (ex.Result);
+					_generatedId = (NHardwareId)result.Result;
 					// Activate also depends on the online check, but View only needs a generated
 					// id.
 					btnActivate.Enabled = _allowActivation;
@@ -308,15 +306,15 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.SingleComputerLicenses
 						return;
 					}
 				}
-				RunWorkerCompletedEventArgs host = BusyForm.RunLongTask("Activating ...", ActivateLicense_DoWork, true, _generatedId);
-				if (host.Error != null)
+				RunWorkerCompletedEventArgs result = BusyForm.RunLongTask("Activating ...", ActivateLicense_DoWork, true, _generatedId);
+				if (result.Error != null)
 				{
-					Utilities.ShowError((host.Error.Message));
+					Utilities.ShowError(result.Error.Message);
 					pbLic1.Image = _bmpBad;
 				}
 				else
 				{
-					_license = (NLicense) (host.Result);
+					_license = (NLicense)result.Result;
 					if (_license != null)
 					{
 						Utilities.ShowInformation("License generated successfully.");
@@ -326,8 +324,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.SingleComputerLicenses
 						{
 							// The form closes only when the page accepts the license. Otherwise it
 							// stays open, and the license remains in _license.
-							bool result = _callbackpage.AddLicense(_license);
-							if (result)
+							if (_callbackpage.AddLicense(_license))
 							{
 								Utilities.ShowInformation(string.Format("License successfully added to list.{0}{0}Please, do not forget to back-up the license file!!!", Environment.NewLine));
 								Close();
