@@ -251,8 +251,8 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleGateway
             Controls.Add(label1);
             Name = "DongleGatewayOptionsForm";
             Size = new System.Drawing.Size(465, 320);
-            WizardNext += new WizardPageEventHandler(DongleServerOptionsForm_WizardNext);
-            SetActive += new System.ComponentModel.CancelEventHandler(DongleServerOptionsForm_SetActive);
+            WizardNext += new WizardPageEventHandler(DongleGatewayOptionsPage_WizardNext);
+            SetActive += new System.ComponentModel.CancelEventHandler(DongleGatewayOptionsPage_SetActive);
             Controls.SetChildIndex(label1, 0);
             Controls.SetChildIndex(btnDefault, 0);
             Controls.SetChildIndex(Banner, 0);
@@ -438,8 +438,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleGateway
             errorProvider.SetError(tbBroadcastPort, string.Empty);
             errorProvider.SetError(tbIPAddress, string.Empty);
             errorProvider.SetError(tbBroadcastAddress, string.Empty);
-            NPgdGateway gw = new NPgdGateway();
-            FillValues(gw);
+            FillValues(new NPgdGateway());
             tbIPAddress.Focus();
         }
 
@@ -448,15 +447,15 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleGateway
         /// when the other is disabled. Address icons are cleared because one of the boxes becomes
         /// disabled. Port icons are kept.
         /// </summary>
-        private void TriggerBroadcastConfig(bool test)
+        private void TriggerBroadcastConfig(bool enabled)
         {
             errorProvider.SetError(tbIPAddress, string.Empty);
             errorProvider.SetError(tbBroadcastAddress, string.Empty);
-            tbBroadcastAddress.Enabled = test;
-            tbBroadcastPort.Enabled = test;
-            tbBroadcastGroup.Enabled = test;
-            tbIPAddress.Enabled = !test;
-            tbPort.Enabled = !test;
+            tbBroadcastAddress.Enabled = enabled;
+            tbBroadcastPort.Enabled = enabled;
+            tbBroadcastGroup.Enabled = enabled;
+            tbIPAddress.Enabled = !enabled;
+            tbPort.Enabled = !enabled;
         }
 
         private void cbBroadcastEnabled_CheckedChanged(object sender, EventArgs e)
@@ -464,7 +463,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleGateway
             TriggerBroadcastConfig(cbBroadcastEnabled.Checked);
         }
 
-        private void DongleServerOptionsForm_SetActive(object sender, System.ComponentModel.CancelEventArgs e)
+        private void DongleGatewayOptionsPage_SetActive(object sender, System.ComponentModel.CancelEventArgs e)
         {
             SetWizardButtons(WizardButtons.Back | WizardButtons.Next);
         }
@@ -473,7 +472,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleGateway
         /// Validates and stores only the group for the chosen mode. The other mode's fields on
         /// _licensingType stay unchanged. e.Cancel keeps the wizard on this page.
         /// </summary>
-        private void DongleServerOptionsForm_WizardNext(object sender,
+        private void DongleGatewayOptionsPage_WizardNext(object sender,
         WizardPageEventArgs e)
         {
             if (_licensingType == null)

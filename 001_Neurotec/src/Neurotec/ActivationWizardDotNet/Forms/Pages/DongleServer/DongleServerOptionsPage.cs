@@ -357,13 +357,13 @@ namespace Neurotec.ActivationWizardDotNet.Forms.Pages.DongleServer
         /// <summary>
         /// The server always listens on its address and port; broadcast only adds its own fields.
         /// </summary>
-        private void TriggerBroadcastConfig(bool test)
+        private void TriggerBroadcastConfig(bool enabled)
         {
             errorProvider.SetError(tbBroadcastAddress, string.Empty);
             errorProvider.SetError(tbBroadcastPort, string.Empty);
-            tbBroadcastAddress.Enabled = test;
-            tbBroadcastPort.Enabled = test;
-            tbBroadcastGroup.Enabled = test;
+            tbBroadcastAddress.Enabled = enabled;
+            tbBroadcastPort.Enabled = enabled;
+            tbBroadcastGroup.Enabled = enabled;
         }
 
         private void cbBroadcastEnabled_CheckedChanged(object sender, EventArgs e)
