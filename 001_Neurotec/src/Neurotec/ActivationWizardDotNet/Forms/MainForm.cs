@@ -607,9 +607,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 			{
 				try
 				{
-					string path = Utilities.GetCurrentApplicationLocation();
-
-					openFileDialog.InitialDirectory = path;
+					openFileDialog.InitialDirectory = Utilities.GetCurrentApplicationLocation();
 					if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
 					{
 						foreach (string filename in openFileDialog.FileNames)

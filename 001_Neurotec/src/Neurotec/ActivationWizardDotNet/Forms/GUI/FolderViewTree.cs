@@ -140,7 +140,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms.GUI
 			}
 		}
 
-		private static string GetModifiedTime(string path)
+		private static string GetCreatedTime(string path)
 		{
 			string r;
 			DateTime creationDate = Directory.GetCreationTime(path);
@@ -160,7 +160,7 @@ namespace Neurotec.ActivationWizardDotNet.Forms.GUI
 			if (File.Exists(product.Path))
 			{
 				node[(int)EColumns.Path] = product.Path;
-				node[(int)EColumns.CreatedTime] = GetModifiedTime(product.Path);
+				node[(int)EColumns.CreatedTime] = GetCreatedTime(product.Path);
 				// The size shown is the license data length, not the file size, e.g. 512 gives
 				// "512 B".
 				node[(int)EColumns.Size] = GetSizeString(product.License.Length);
