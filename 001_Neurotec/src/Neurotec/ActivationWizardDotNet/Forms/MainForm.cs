@@ -102,8 +102,9 @@ namespace Neurotec.ActivationWizardDotNet.Forms
 			string currentApplicationLocation = Utilities.GetCurrentApplicationLocation();
 			try
 			{
-				// Two levels above the application location. For C:\r\p\x\y\z\w the search
-				// location is C:\r\p\x\y, and the root below, three levels further up, is C:\r.
+				// The folder above the application's, as the location ends with a separator. For
+				// C:\r\p\x\y\z\w\ the search location is C:\r\p\x\y\z, and the root below, three levels
+				// further up, is C:\r\p.
 				string searchLocation = Path.GetDirectoryName(Path.GetDirectoryName(currentApplicationLocation));
 
 				// Folders are discovered only when settings hold none yet; saved folders are never
