@@ -30,7 +30,7 @@ namespace Neurotec
 		{
 			foreach (NLicManDongle dongle in this)
 			{
-				((NDisposable)dongle).Dispose();
+				dongle.Dispose();
 			}
 
 			Clear();

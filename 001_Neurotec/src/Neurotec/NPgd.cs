@@ -196,8 +196,7 @@ namespace Neurotec
 					return driver;
 				}
                 // The gateway driver gets the license type but not the LicenseFile entries.
-                NPgdGateway driver2 = new NPgdGateway(networkAddress, port, licenseType, broadcastConfig, broadcastConfigPort, broadcastServerGroup, broadcastServerAddress);
-                return driver2;
+                return new NPgdGateway(networkAddress, port, licenseType, broadcastConfig, broadcastConfigPort, broadcastServerGroup, broadcastServerAddress);
 			}
             // Any other mode gives null, so callers must handle a null result.
             return null;

@@ -141,9 +141,9 @@ namespace Neurotec
 		{
 			BroadcastServerAddress = "255.255.255.255";
 			BroadcastServerGroup = "default";
-			BroadcastPort = 16669;
+			BroadcastPort = NPgd.DefaultBroadcastPort;
 			BroadcastConfig = NPgdBroadcastConfig.Disabled;
-			Port = 5000;
+			Port = NPgd.DefaultPort;
 			Address = string.Empty;
 		}
 
@@ -153,7 +153,7 @@ namespace Neurotec
 
 		protected void SerializeInfo(StreamWriter writer)
 		{
-			if (Port != 5000)
+			if (Port != NPgd.DefaultPort)
 			{
 				writer.WriteLine("{0} = {1}", "Port", Port);
 			}
@@ -161,7 +161,7 @@ namespace Neurotec
 			{
 				writer.WriteLine("{0} = {1}", "BroadcastConfig", (int)BroadcastConfig);
 			}
-			if (BroadcastPort != 16669)
+			if (BroadcastPort != NPgd.DefaultBroadcastPort)
 			{
 				writer.WriteLine("{0} = {1}", "BroadcastConfigPort", BroadcastPort);
 			}
