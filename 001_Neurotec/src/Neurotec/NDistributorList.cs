@@ -102,10 +102,10 @@ namespace Neurotec
 			Distributors = new Dictionary<int, NDistributor>();
 			string distributors;
 			Exception ex;
-			Connection.EConnectionStatus x = Connection.Instance.ConnectReceive("http://distributors.example/distributor_hosts.txt", out distributors, out ex);
+			Connection.EConnectionStatus status = Connection.Instance.ConnectReceive("http://distributors.example/distributor_hosts.txt", out distributors, out ex);
 
-			if (x == Connection.EConnectionStatus.NoInternet ||
-			    x == Connection.EConnectionStatus.Failed)
+			if (status == Connection.EConnectionStatus.NoInternet ||
+			    status == Connection.EConnectionStatus.Failed)
 			{
 				throw new Exception("Failed to update distributor list", ex);
 			}

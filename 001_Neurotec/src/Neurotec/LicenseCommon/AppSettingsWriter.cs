@@ -42,12 +42,12 @@ namespace Neurotec.LicenseCommon
 			// With no resolver, external DTDs and entities are not fetched while loading.
 			doc.XmlResolver = null;
 			doc.Load(fullPath);
-			XmlNode operationsNode = doc.DocumentElement;
-            if (operationsNode == null)
+			XmlNode rootNode = doc.DocumentElement;
+            if (rootNode == null)
                 return;
 			// Reads the children of the root's first child, which Save writes as the options
 			// element.
-			for (XmlNode node = operationsNode.FirstChild.FirstChild; node != null; node = node.NextSibling)
+			for (XmlNode node = rootNode.FirstChild.FirstChild; node != null; node = node.NextSibling)
 			{
 				if (node.Attributes == null)
 					throw new Exception("Failed to find attributes for node");
