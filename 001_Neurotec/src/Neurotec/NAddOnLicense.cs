@@ -79,25 +79,25 @@ namespace Neurotec
 				splittedLic = License.Split(new char[] { '\"' }, StringSplitOptions.RemoveEmptyEntries);
 				string longName = splittedLic[1];
 				string shortName = "N/A";
-				uint name = (uint)0;
+				uint productId = 0;
 				NLicenseNameList names = NLicenseNameList.GetLicenseNameList();
 				foreach (NLicenseName licensename in names)
 				{
 					if (longName.Equals(licensename.LongName))
 					{
 						shortName = licensename.ShortName;
-						name = licensename.Id;
+						productId = licensename.Id;
 						break;
 					}
 				}
 
-				if(name == 0)
+				if(productId == 0)
 				{
 					longName = "N/A";
 				}
 
 				ProductType = GetProductType(longName);
-				SerialNumber = new NSerialNumber(new NLicenseName(name, shortName, longName), null, 0);
+				SerialNumber = new NSerialNumber(new NLicenseName(productId, shortName, longName), null, 0);
 			}
 			catch
 			{
@@ -212,8 +212,8 @@ namespace Neurotec
 		private void ParseResponce(string responce)
 		{
 			string[] split = responce.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-			int nameLen = 0;
-			NLicense.ParseInteger(split[1], ref nameLen);
+			int productId = 0;
+			NLicense.ParseInteger(split[1], ref productId);
 
 			string shortName, longName;
 			string[] reference = responce.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
@@ -232,7 +232,7 @@ namespace Neurotec
 				LicenseText = reference[7];
 			}
 			ProductType = GetProductType(longName);
-			NLicenseName name = new NLicenseName((uint)nameLen, shortName, longName);
+			NLicenseName name = new NLicenseName((uint)productId, shortName, longName);
 			SerialNumber = new NSerialNumber(name, null, 0);
 		}
 
