@@ -22,27 +22,24 @@ namespace Neurotec
 				{
 					if (NLicenseManager.IsLicenseTypeSupported(productId, NLicenseType.TimeLimited))
 					{
-						NLicenseName licName1 = new NLicenseName(productId,
+						list.Add(new NLicenseName(productId,
 							NLicenseManager.GetShortProductName(productId, NLicenseType.TimeLimited),
 							NLicenseManager.GetLongProductName(productId, NLicenseType.TimeLimited),
-							NLicenseType.TimeLimited);
-						list.Add(licName1);
+							NLicenseType.TimeLimited));
 					}
 					if (NLicenseManager.IsLicenseTypeSupported(productId, NLicenseType.Component))
 					{
-						NLicenseName licName2 = new NLicenseName(productId,
+						list.Add(new NLicenseName(productId,
 							NLicenseManager.GetShortProductName(productId, NLicenseType.Component),
 							NLicenseManager.GetLongProductName(productId, NLicenseType.Component),
-							NLicenseType.Component);
-						list.Add(licName2);
+							NLicenseType.Component));
 					}
 					if (NLicenseManager.IsLicenseTypeSupported(productId, NLicenseType.SingleComputer))
 					{
-						NLicenseName licName3 = new NLicenseName(productId,
+						list.Add(new NLicenseName(productId,
 							NLicenseManager.GetShortProductName(productId, NLicenseType.SingleComputer),
 							NLicenseManager.GetLongProductName(productId, NLicenseType.SingleComputer),
-							NLicenseType.SingleComputer);
-						list.Add(licName3);
+							NLicenseType.SingleComputer));
 					}
 				}
 
